@@ -623,7 +623,15 @@ public class MainScene : MonoBehaviour {
 			{
 				showColor(Colors.NONE);
 			}
-			processMouse();
+			// A touch that begins presses the mouse too, so a touch goes through processTouch alone and counts once.
+			if (Input.touchCount > 0)
+			{
+				processTouch();
+			}
+			else
+			{
+				processMouse();
+			}
 		}
 		// The last press stays lit for defaultWaitTime before the next round starts with one more
 		// colour.
