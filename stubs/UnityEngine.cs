@@ -1,6 +1,6 @@
 // A stand-in for the game engine (UnityEngine), not the engine: only the members that the game's scripts, Utility and
 // the host in example/ call, each doing its plain work. There is no renderer, physics or sound: the camera is a flat
-// projection, a host sets the input and the time for each frame, and it shows what the objects hold.
+// projection, a host (example/) sets the input and the time for each frame and shows what the objects hold.
 using System;
 using System.Collections.Generic;
 
