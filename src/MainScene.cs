@@ -616,7 +616,8 @@ public class MainScene : MonoBehaviour {
 				processSequence();
 			}
 		}
-		if (state == GameState.copySequence && !finishedCopying)
+		// Pads take no presses while a game over is transitioning back to preGame.
+		if (state == GameState.copySequence && !finishedCopying && finishedTransitioning)
 		{
 			finishedWaiting = false;
 			if (elapsedTime(hitTime, defaultWaitTime))
@@ -746,10 +747,10 @@ public class MainScene : MonoBehaviour {
 		}
 		if (state == GameState.playSequence || state == GameState.copySequence)
 		{
-			if (GUI.Button(global::Utility.scaledRectAtCenter(48, 25, 72, 32), "QUIT"))
+			if (GUI.Button(global::Utility.scaledRectAtCenter(48, 25, 72, 32), "QUIT") && finishedTransitioning)
 			{
 				// Quitting goes through the normal game-over path in Update, which includes saving
-				// the high score.
+				// the high score. A game that is already over is not quit again.
 				gameOver = true;
 			}
 		}

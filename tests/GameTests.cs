@@ -41,19 +41,20 @@ public class GameTests {
 		return Object.clones.ConvertAll(clone => clone.name);
 	}
 
-	// Plays the first round right and returns the colours of the second.
-	private List<string> ScoreOne()
+	// Plays the first round right and returns a pad that the second round does not start with.
+	private string ScoreOne()
 	{
 		host.Command("click PLAY GAME");
 		host.Command("click " + Watch(3).Single().ToLower());
-		return Watch(4);
+		string first = Watch(4.5f)[0].ToLower();
+		return new[] { "green", "red", "blue", "yellow" }.First(pad => pad != first);
 	}
 
 	private void AssertGameOver(int score)
 	{
 		host.Command("wait 1");
 		Assert.Equal(score, PlayerPrefs.GetInt("HiScore"));
-		Assert.Contains("analytics event Score " + score, output.ToString());
+		Assert.Single(output.ToString().Split(Environment.NewLine), line => line == "analytics event Score " + score);
 		Assert.Equal(1, VideoAds.shown);
 		Assert.Equal("High Score: " + score, host.game.hiScoreText.text);
 		Assert.Contains("PLAY GAME", GUI.buttons.Keys);
@@ -88,17 +89,22 @@ public class GameTests {
 	[Fact]
 	public void AWrongPadEndsTheGameAndKeepsTheHighScore()
 	{
-		string first = ScoreOne()[0].ToLower();
-		host.Command("click " + new[] { "green", "red", "blue", "yellow" }.First(pad => pad != first));
+		string wrong = ScoreOne();
+		host.Command("click " + wrong);
 		Assert.Contains("sound5(Clone)", Sounds());
+		// A press while the game over lasts ends nothing again.
+		host.Command("click " + wrong);
+		Assert.Single(Sounds(), sound => sound == "sound5(Clone)");
 		AssertGameOver(1);
 	}
 
 	[Fact]
 	public void QuitEndsTheRoundTheSameWay()
 	{
-		ScoreOne();
+		string wrong = ScoreOne();
 		host.Command("click QUIT");
+		host.Command("click QUIT");
+		host.Command("click " + wrong);
 		AssertGameOver(1);
 	}
 
