@@ -610,6 +610,8 @@ public class MainScene : MonoBehaviour {
 				// display time is half the level time, for example 0.375 s at level 1.
 				addToSequence(((int) (UnityEngine.Random.value * 4)) + 1, 0.2f, timeForLevel() / 2);
 				addedColor = true;
+				// The first entry's delay, with its lead-in, counts from the start of the round.
+				delayColorStartTime = Time.time;
 			}
 			else
 			{

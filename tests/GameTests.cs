@@ -45,7 +45,7 @@ public class GameTests {
 	private string ScoreOne()
 	{
 		host.Command("click PLAY GAME");
-		host.Command("click " + Watch(3).Single().ToLower());
+		host.Command("click " + Watch(3.5f).Single().ToLower());
 		string first = Watch(4.5f)[0].ToLower();
 		return new[] { "green", "red", "blue", "yellow" }.First(pad => pad != first);
 	}
@@ -79,7 +79,7 @@ public class GameTests {
 	public void CopyingTheRoundScoresAndAddsAColour()
 	{
 		host.Command("click PLAY GAME");
-		string shown = Watch(3).Single();
+		string shown = Watch(3.5f).Single();
 		host.Command("click " + shown.ToLower());
 		Assert.Equal(new[] { "sound" + (Array.IndexOf(new[] { "Green", "Red", "Blue", "Yellow" }, shown) + 1) + "(Clone)" }, Sounds());
 		Assert.Equal(2, Watch(4).Count);
@@ -123,7 +123,7 @@ public class GameTests {
 		host.Command("click BACK");
 		host.Command("wait 0.1");
 		host.Command("click PLAY GAME");
-		host.Command("click " + Watch(3).Single().ToLower());
+		host.Command("click " + Watch(3.5f).Single().ToLower());
 		Assert.Empty(Object.clones);
 		Assert.Equal(2, Watch(4).Count);
 	}
@@ -163,7 +163,7 @@ public class GameTests {
 	public void AOneFingerTapPressesAPadAndTwoFingersDoNot()
 	{
 		host.Command("click PLAY GAME");
-		string shown = Watch(3).Single().ToLower();
+		string shown = Watch(3.5f).Single().ToLower();
 		Input.SetTouches(new Touch { position = host.Find(shown).Value, phase = TouchPhase.Began, tapCount = 1 }, new Touch { position = new Vector2(240, 160), phase = TouchPhase.Began, tapCount = 1 });
 		host.Frame();
 		Assert.Empty(Object.clones);
