@@ -167,6 +167,9 @@ public class MainScene : MonoBehaviour {
 		{
 			sound_setting = PlayerPrefs.GetInt("sound_setting");
 		}
+		// A screen that is neither large nor a small phone gets the medium fonts.
+		gameFont = mediumFont;
+		scoreFont = mediumScoreFont;
 		if (global::Utility.isTablet || Screen.width >= 1200)
 		{
 			global::Utility.dprint("Large font");
