@@ -165,7 +165,9 @@ public class Host {
 		}
 		else if (words[0] == "pinch" && parsed)
 		{
-			// Two fingers on a line through the centre move apart (or together) from a to b pixels between them.
+			// Two fingers go down on a line through the centre a pixels apart, then move apart (or together) to b pixels.
+			Input.SetTouches(new Touch { position = new Vector2(centre.x - a / 2, centre.y), phase = TouchPhase.Began }, new Touch { position = new Vector2(centre.x + a / 2, centre.y), phase = TouchPhase.Began });
+			Frame();
 			Input.SetTouches(new Touch { position = new Vector2(centre.x - b / 2, centre.y), deltaPosition = new Vector2((a - b) / 2, 0), phase = TouchPhase.Moved }, new Touch { position = new Vector2(centre.x + b / 2, centre.y), deltaPosition = new Vector2((b - a) / 2, 0), phase = TouchPhase.Moved });
 			Frame();
 		}

@@ -55,7 +55,12 @@ public class Orbit : MonoBehaviour {
 		}
 		if (Input.touchCount > 1)
 		{
-			if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
+			// A new pinch is judged against the spacing that its fingers start at.
+			if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began)
+			{
+				lastDist = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+			}
+			else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
 			{
 				Touch touch1 = Input.GetTouch(0);
 				Touch touch2 = Input.GetTouch(1);
@@ -70,7 +75,6 @@ public class Orbit : MonoBehaviour {
 				{
 					distance -= Vector2.Distance(touch1.deltaPosition, touch2.deltaPosition) * pinchSpeed / 10;
 				}
-				// lastDist keeps its value between gestures.
 				lastDist = curDist;
 			}
 		}
