@@ -225,10 +225,9 @@ public class MainScene : MonoBehaviour {
 
 	public virtual void nextColorInSequence()
 	{
-		bool trueValue = true;
 		if (state == GameState.playSequence || state == GameState.preGame)
 		{
-			if (!finishedSequence && finishedColor == trueValue)
+			if (!finishedSequence && finishedColor)
 			{
 				// On the last entry the position wraps to 0. A real round then hands over to
 				// copying, while the preGame demo just keeps looping.
@@ -274,7 +273,6 @@ public class MainScene : MonoBehaviour {
 
 	public virtual void processSequence()
 	{
-		bool trueValue = true;
 		if (state == GameState.playSequence || state == GameState.preGame)
 		{
 			if (sequence.length > 0 && !finishedSequence)
@@ -288,7 +286,7 @@ public class MainScene : MonoBehaviour {
 					showColorStartTime = Time.time;
 					showColor((Colors) getColor());
 				}
-				else if (finishedDelay == trueValue && !finishedColor && elapsedTime(showColorStartTime, getDisplayTime()))
+				else if (finishedDelay && !finishedColor && elapsedTime(showColorStartTime, getDisplayTime()))
 				{
 					finishedColor = true;
 					nextColorInSequence();
@@ -429,7 +427,6 @@ public class MainScene : MonoBehaviour {
 
 	public virtual void processHitColor(int hitColor)
 	{
-		bool trueValue = true;
 		// A hit on any collider other than the four pads leaves the colour as NONE (0), and it is
 		// ignored here.
 		if (hitColor != 0)
@@ -465,7 +462,7 @@ public class MainScene : MonoBehaviour {
 				}
 				global::Utility.dprint("FINISHED");
 			}
-			if (gameOver == trueValue && state == GameState.copySequence)
+			if (gameOver && state == GameState.copySequence)
 			{
 				if (sound_setting != 0)
 				{
@@ -578,7 +575,6 @@ public class MainScene : MonoBehaviour {
 
 	public virtual new void Update()
 	{
-		bool trueValue = true;
 		if (state != GameState.settings)
 		{
 			// The light fades up by 0.03 per frame outside settings and down toward
@@ -595,7 +591,7 @@ public class MainScene : MonoBehaviour {
 				gameLight.intensity = gameLight.intensity - 0.03f;
 			}
 		}
-		if (state == GameState.playSequence && elapsedTime(finishTime, defaultWaitTime) && finishedWaiting == trueValue)
+		if (state == GameState.playSequence && elapsedTime(finishTime, defaultWaitTime) && finishedWaiting)
 		{
 			scoreText.text = "Score : " + score;
 			global::Utility.dprint("Start Sequence");
@@ -641,7 +637,7 @@ public class MainScene : MonoBehaviour {
 		}
 		// The last press stays lit for defaultWaitTime before the next round starts with one more
 		// colour.
-		if (elapsedTime(hitTime, defaultWaitTime) && finishedCopying == trueValue && state == GameState.copySequence && !finishedWaiting)
+		if (elapsedTime(hitTime, defaultWaitTime) && finishedCopying && state == GameState.copySequence && !finishedWaiting)
 		{
 			global::Utility.dprint("Finished Copying");
 			showColor(Colors.NONE);
@@ -659,7 +655,7 @@ public class MainScene : MonoBehaviour {
 		}
 		// gameOver is cleared in the same frame, so saving the score, logging it and calling
 		// MoMoney happen once per game. The return to preGame follows after defaultWaitTime.
-		if (gameOver == trueValue)
+		if (gameOver)
 		{
 			int highScore = PlayerPrefs.GetInt("HiScore");
 			if (score > highScore)
