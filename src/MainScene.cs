@@ -297,46 +297,26 @@ public class MainScene : MonoBehaviour {
 
 	public virtual int getColor()
 	{
-		object entry = sequence[sequencePos];
-		if ((entry is Array) == false)
-		{
-			entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(Array));
-		}
-		Array values = (Array) entry;
-		return Boo.Lang.Runtime.RuntimeServices.UnboxInt32(values[0]);
+		Array values = (Array) sequence[sequencePos];
+		return Boo.Lang.Runtime.RuntimeServices.UnboxInt32(values[(int) ShowColorArray.COLOR]);
 	}
 
 	public virtual int getColorAtIndex(int index)
 	{
-		object entry = sequence[index];
-		if ((entry is Array) == false)
-		{
-			entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(Array));
-		}
-		Array values = (Array) entry;
-		return Boo.Lang.Runtime.RuntimeServices.UnboxInt32(values[0]);
+		Array values = (Array) sequence[index];
+		return Boo.Lang.Runtime.RuntimeServices.UnboxInt32(values[(int) ShowColorArray.COLOR]);
 	}
 
 	public virtual float getDelayTime()
 	{
-		object entry = sequence[sequencePos];
-		if ((entry is Array) == false)
-		{
-			entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(Array));
-		}
-		Array values = (Array) entry;
-		return Boo.Lang.Runtime.RuntimeServices.UnboxSingle(values[1]);
+		Array values = (Array) sequence[sequencePos];
+		return Boo.Lang.Runtime.RuntimeServices.UnboxSingle(values[(int) ShowColorArray.DELAYTIME]);
 	}
 
 	public virtual float getDisplayTime()
 	{
-		object entry = sequence[sequencePos];
-		if ((entry is Array) == false)
-		{
-			entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(Array));
-		}
-		Array values = (Array) entry;
-		return Boo.Lang.Runtime.RuntimeServices.UnboxSingle(values[2]);
+		Array values = (Array) sequence[sequencePos];
+		return Boo.Lang.Runtime.RuntimeServices.UnboxSingle(values[(int) ShowColorArray.DISPLAYTIME]);
 	}
 
 	public virtual void addToSequence(int color, float delayTime, float displayTime)
@@ -395,13 +375,7 @@ public class MainScene : MonoBehaviour {
 
 	public virtual void showColor(Colors color)
 	{
-		Material simonMaterial = this.simonMaterial;
-		object texture = textures[(int) color];
-		if ((texture is Texture) == false)
-		{
-			texture = Boo.Lang.Runtime.RuntimeServices.Coerce(texture, typeof(Texture));
-		}
-		simonMaterial.mainTexture = (Texture) texture;
+		simonMaterial.mainTexture = (Texture) textures[(int) color];
 		// Pad sounds play only during a round, so the preGame demo stays silent. Each sound object
 		// is destroyed after 1 s.
 		if (state == GameState.copySequence || state == GameState.playSequence)

@@ -1,5 +1,5 @@
 // Stand-ins for the converted scripts' runtime helpers: UnityScript.Lang.Array, the script language's growable
-// list, and Boo.Lang.Runtime.RuntimeServices, its conversions. No registry serves them.
+// list, and Boo.Lang.Runtime.RuntimeServices, its unboxing. No registry serves them.
 using System;
 using System.Collections.Generic;
 
@@ -25,11 +25,6 @@ namespace UnityScript.Lang {
 
 namespace Boo.Lang.Runtime {
 	public static class RuntimeServices {
-		public static object Coerce(object value, Type toType)
-		{
-			return toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
-		}
-
 		public static int UnboxInt32(object value)
 		{
 			return Convert.ToInt32(value);
