@@ -122,7 +122,7 @@ public class MainScene : MonoBehaviour {
 
 	private int music_setting;
 
-	public virtual new bool elapsedTime(float startTime, float elapsedTime)
+	public virtual bool elapsedTime(float startTime, float elapsedTime)
 	{
 		// This is true once at least elapsedTime seconds have passed since startTime. An exact
 		// match counts as elapsed.
@@ -141,7 +141,7 @@ public class MainScene : MonoBehaviour {
 		return (score / 5) + 1;
 	}
 
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		global::Utility.Init();
 		global::Utility.determineDeviceByDimensions();
@@ -547,7 +547,7 @@ public class MainScene : MonoBehaviour {
 		}
 	}
 
-	public virtual new void Update()
+	public virtual void Update()
 	{
 		if (state != GameState.settings)
 		{
@@ -655,7 +655,7 @@ public class MainScene : MonoBehaviour {
 		}
 	}
 
-	public virtual new void OnGUI()
+	public virtual void OnGUI()
 	{
 		GUI.skin.font = gameFont;
 		if (state == GameState.preGame)
@@ -731,7 +731,7 @@ public class MainScene : MonoBehaviour {
 		}
 	}
 
-	public virtual new void Main()
+	public virtual void Main()
 	{
 	}
 

@@ -27,7 +27,7 @@ public class Orbit : MonoBehaviour {
 
 	private Camera gameCamera;
 
-	public virtual new void Start()
+	public virtual void Start()
 	{
 		// The speeds are set here, so values entered in the Inspector are overwritten.
 		gameCamera = Camera.mainCamera;
@@ -36,7 +36,7 @@ public class Orbit : MonoBehaviour {
 		pinchSpeed = 2;
 	}
 
-	public virtual new void Update()
+	public virtual void Update()
 	{
 		// On Android the back button arrives as Escape.
 		if (Input.GetKeyDown(KeyCode.Escape))
@@ -96,7 +96,7 @@ public class Orbit : MonoBehaviour {
 		transform.position = position;
 	}
 
-	public virtual new void Main()
+	public virtual void Main()
 	{
 	}
 
