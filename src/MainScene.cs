@@ -735,14 +735,4 @@ public class MainScene : MonoBehaviour {
 	{
 	}
 
-	public MainScene() : base()
-	{
-		// This repeats the field initialisers.
-		defaultDisplayTime = 0.75f;
-		defaultWaitTime = 0.75f;
-		plays = -1;
-		videoFrequency = 3;
-		lightMinIntensity = 0.08f;
-	}
-
 }
