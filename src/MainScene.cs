@@ -339,8 +339,8 @@ public class MainScene : MonoBehaviour {
 
 	public virtual CopyState checkCopy(int color)
 	{
-		global::Utility.dprint(((("Pos: " + copySequencePos) + "  Length: ") + sequence.length));
-		CopyState result = default(CopyState);
+		global::Utility.dprint("Pos: " + copySequencePos + "  Length: " + sequence.length);
+		CopyState result;
 		if (copySequencePos > sequence.length)
 		{
 			finishedCopying = true;
@@ -427,7 +427,7 @@ public class MainScene : MonoBehaviour {
 			}
 			if (result == CopyState.FINISHED)
 			{
-				global::Utility.dprint(((("Copy Sequence Pos: " + copySequencePos) + " Sequence Length") + sequence.length));
+				global::Utility.dprint("Copy Sequence Pos: " + copySequencePos + " Sequence Length" + sequence.length);
 				if (copySequencePos == sequence.length)
 				{
 					global::Utility.dprint("INCREASE SCORE B");
@@ -451,7 +451,7 @@ public class MainScene : MonoBehaviour {
 	{
 		// For example, score 0–4 is level 1 and gives 0.75 s. Level 8 gives 0.26 s. Level 9 would
 		// give 0.19 s, which is below 0.2 s, so it drops to 0.15 s.
-		float returnVal = defaultDisplayTime - (((determineLevel() - 1) * 1f) * 0.07f);
+		float returnVal = defaultDisplayTime - (determineLevel() - 1) * 0.07f;
 		if (returnVal < 0.2f)
 		{
 			returnVal = 0.15f;
@@ -461,12 +461,12 @@ public class MainScene : MonoBehaviour {
 
 	public virtual void processMouse()
 	{
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 		if (Input.GetMouseButtonDown(0) && !gameOver)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-			Colors hitColor = new Colors();
-			if (Physics.Raycast(ray, out hit, (float) 500))
+			Colors hitColor = Colors.NONE;
+			if (Physics.Raycast(ray, out hit, 500))
 			{
 				GameObject hitObj = hit.collider.gameObject;
 				if (hitObj == hitBlue)
@@ -492,21 +492,20 @@ public class MainScene : MonoBehaviour {
 
 	public virtual void processTouch()
 	{
-		RaycastHit hit = new RaycastHit();
-		int i = default(int);
+		RaycastHit hit;
 		// Only a single touch counts as a press, so two-finger pinches in Orbit do not hit pads.
 		if (Input.touchCount == 1 && !gameOver)
 		{
-			for (i = 0; i < 1; i++)
+			for (int i = 0; i < 1; i++)
 			{
 				if (Input.GetTouch(i).phase == TouchPhase.Began)
 				{
 					if (Input.GetTouch(i).tapCount != 0)
 					{
 						Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
-						if (Physics.Raycast(ray, out hit, (float) 500))
+						if (Physics.Raycast(ray, out hit, 500))
 						{
-							Colors hitColor = new Colors();
+							Colors hitColor = Colors.NONE;
 							GameObject hitObj = hit.collider.gameObject;
 							if (hitObj == hitBlue)
 							{
@@ -581,7 +580,7 @@ public class MainScene : MonoBehaviour {
 			{
 				// Random.value * 4 truncates to 0–3, so adding 1 gives a colour from 1 to 4. Its
 				// display time is half the level time, for example 0.375 s at level 1.
-				addToSequence(((int) (UnityEngine.Random.value * 4)) + 1, 0.2f, timeForLevel() / 2);
+				addToSequence((int) (UnityEngine.Random.value * 4) + 1, 0.2f, timeForLevel() / 2);
 				addedColor = true;
 				// The first entry's delay, with its lead-in, counts from the start of the round.
 				delayColorStartTime = Time.time;

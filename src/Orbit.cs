@@ -91,7 +91,7 @@ public class Orbit : MonoBehaviour {
 		Quaternion rotation = Quaternion.Euler(y, x, 0);
 		// This places the camera distance units behind the origin along the rotated view
 		// direction, so it keeps facing the origin.
-		Vector3 position = (rotation * new Vector3(0, 0, - distance)) + new Vector3(0, 0, 0);
+		Vector3 position = rotation * new Vector3(0, 0, -distance);
 		transform.rotation = rotation;
 		transform.position = position;
 	}
