@@ -217,10 +217,10 @@ public class MainScene : MonoBehaviour {
 		showColor(Colors.NONE);
 		// These four entries make the preGame demo loop. They have zero delay and 0.5 s display,
 		// and nextColorInSequence wraps them forever while in preGame.
-		addToSequence(2, 0, 0.5f);
-		addToSequence(1, 0, 0.5f);
-		addToSequence(4, 0, 0.5f);
-		addToSequence(3, 0, 0.5f);
+		addToSequence((int) Colors.RED, 0, 0.5f);
+		addToSequence((int) Colors.GREEN, 0, 0.5f);
+		addToSequence((int) Colors.YELLOW, 0, 0.5f);
+		addToSequence((int) Colors.BLUE, 0, 0.5f);
 	}
 
 	public virtual void nextColorInSequence()
@@ -540,7 +540,7 @@ public class MainScene : MonoBehaviour {
 		{
 			global::Utility.Instance().PlayVideo();
 		}
-		if (plays > 0 && plays % 3 == 0)
+		if (plays > 0 && plays % videoFrequency == 0)
 		{
 			global::Utility.Instance().PlayVideo();
 		}
